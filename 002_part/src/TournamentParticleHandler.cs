@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class TournamentParticleHandler : MonoBehaviour {
+	public GameObject ps;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	public void AddParticles(){
+		// Requires an object named "TournamentHandler" in the scene, or th is null.
+		GameObject th = GameObject.Find ("TournamentHandler");
+		string nationality = th.GetComponent<TurnamentHandler> ().GetNationality ();
+		// Places one particle instance at every flag slot that FilterFlags returns for the
+		// player's nation.
+		GameObject[] flagSlot = this.GetComponent<FlagSlotCreator> ().FilterFlags (nationality);
+		foreach (GameObject fs in flagSlot) {
+			GameObject instPS = Instantiate (ps);
+			instPS.transform.position = fs.transform.position;
+		}
+	}
+}
