@@ -507,7 +507,7 @@ public sealed class ShuffleboardSerializer : global::ProtoBuf.Meta.TypeModel
     /// <summary>
     /// A key outside 0 to 4 matches no case and writes nothing.
     /// </summary>
-    protected internal override void Serialize(int key, object value, global::ProtoBuf.ProtoWriter writer)
+    protected override void Serialize(int key, object value, global::ProtoBuf.ProtoWriter writer)
     {
         switch (key)
         {
@@ -522,7 +522,7 @@ public sealed class ShuffleboardSerializer : global::ProtoBuf.Meta.TypeModel
     /// value is the existing instance to merge into, or null to create one. A key outside 0 to 4
     /// returns null.
     /// </summary>
-    protected internal override object Deserialize(int key, object value, global::ProtoBuf.ProtoReader reader)
+    protected override object Deserialize(int key, object value, global::ProtoBuf.ProtoReader reader)
     {
         switch (key)
         {
