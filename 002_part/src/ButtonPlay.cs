@@ -14,7 +14,7 @@ public class ButtonPlay : MonoBehaviour
 	    tournamentHandler = GameObject.Find("TournamentHandler");
         flagCreator = GameObject.Find("FlagSlotCreator");
         // Read once in Start, so the lane type must already be set before this button is created.
-        GetComponent<ButtonBehaviour>().level = tournamentHandler.GetComponent<TurnamentHandler>().GetLaneType();
+        GetComponent<LoadLevelOnPress>().level = tournamentHandler.GetComponent<TurnamentHandler>().GetLaneType();
     }
 	
     // Update is called once per frame

@@ -408,7 +408,14 @@ public class Manager : MonoBehaviour
         bool cleanup = pucks.Count >= 8;
         if (cleanup)
         {
-            CleanUp();
+            if (MPHandler.Instance().IsMPPlaying())
+            {
+                MPCleanUp();
+            }
+            else
+            {
+                CleanUp();
+            }
         }
         else
         {

@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using ShuffleboardDataModel;
+using UnityEngine;
+
+/// <summary>
+/// Shows the opponent's last shot from its snapshots, then loads the lane again to go on from the
+/// turn's puck states.
+/// </summary>
+public class MPPlayback : MonoBehaviour
+{
+    private DataSnapshot[] snapshots;
+    private readonly List<GameObject> pucks = new List<GameObject>();
+    private float time;
+
+    public void PlayBack(DataSnapshot[] snapshots)
+    {
+        this.snapshots = snapshots;
+        GameObject.Find("StartArea").GetComponent<StartArea>().SetLocalPlayerEnabled(false);
+        Manager manager = GetComponent<Manager>();
+        foreach (DataPuck state in snapshots[0].GetPucks())
+        {
+            GameObject puck = Instantiate(manager.puckPrefab, new Vector3(state.GetPositionX(), state.GetPositionY(), 0), Quaternion.identity) as GameObject;
+            puck.GetComponent<Puck>().InitFromPlayer(MPManager.PlayerFromPId(state), manager.linDrag);
+            puck.GetComponent<SpriteRenderer>().color = MPManager.ToColor(state.GetColor());
+            pucks.Add(puck);
+        }
+    }
+
+    void Update()
+    {
+        if (snapshots == null)
+        {
+            return;
+        }
+        time += Time.deltaTime;
+        DataSnapshot shown = snapshots[0];
+        foreach (DataSnapshot snapshot in snapshots)
+        {
+            if (snapshot.GetTimeStamp() <= time * 1000)
+            {
+                shown = snapshot;
+            }
+        }
+        DataPuck[] states = shown.GetPucks();
+        for (int i = 0; i < pucks.Count && i < states.Length; i++)
+        {
+            pucks[i].transform.position = new Vector3(states[i].GetPositionX(), states[i].GetPositionY(), 0);
+        }
+        if (shown == snapshots[snapshots.Length - 1])
+        {
+            snapshots = null;
+            MPHandler.Instance().EndShowSnapshots();
+            Application.LoadLevel(MPHandler.Instance().GetTurn().GetLaneName());
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    private static string Bracket()
+    {
+        return string.Join("\n", Host.Show().Split('\n').Where(l => l.StartsWith("  Slot") || l.StartsWith("  TournamentFlagPlayer ")));
+    }
+
+    [Fact]
+    public void StartShowsTheMenuAndATournamentSurvivesARestartWithItsPrefsFile()
+    {
+        string prefs = Path.GetTempFileName();
+        Game.Start(1, prefs);
+        Assert.StartsWith("level MainMenu\n  TournamentHandler (0.00, 0.00)\n  Instant_Tournament", Host.Show());
+        Game.Run("click Instant_Tournament", "click Slot4");
+        Assert.Equal("Tournament", Application.loadedLevelName);
+        string bracket = Bracket();
+        Assert.Contains("Slot4 (0.00, 4.50) sprite=", bracket);
+
+        Game.Start(2, prefs);
+        Game.Run("click Tournament");
+
+        Assert.Equal(bracket, Bracket());
+        File.Delete(prefs);
+    }
+}
