@@ -34,13 +34,11 @@ public class MPManager : MonoBehaviour
         {
             return;
         }
-        Manager manager = GetComponent<Manager>();
         foreach (DataPuck state in states)
         {
-            GameObject puck = Instantiate(manager.puckPrefab, new Vector3(state.GetPositionX(), state.GetPositionY(), 0), Quaternion.identity) as GameObject;
-            puck.GetComponent<Puck>().InitFromPlayer(PlayerFromPId(state), manager.linDrag);
+            GameObject puck = PuckFromState(state);
             puck.GetComponent<Puck>().SetSafeZoneFromInt(state.IsInGame() ? 1 : 0);
-            manager.OnMPPuckAdded(puck);
+            GetComponent<Manager>().OnMPPuckAdded(puck);
         }
     }
 
@@ -55,12 +53,17 @@ public class MPManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The player object of a puck's owner: DataPlayers[0] is Player1, [1] Player2.
+    /// A puck of the lane's prefab where the state says, owned by the player of its pid:
+    /// DataPlayers[0] is Player1, [1] Player2.
     /// </summary>
-    public static GameObject PlayerFromPId(DataPuck puck)
+    public GameObject PuckFromState(DataPuck state)
     {
+        Manager manager = GetComponent<Manager>();
         DataPlayer[] dataPlayers = MPHandler.Instance().GetPlayers();
-        return GameObject.Find(puck.PlayerFromPId(dataPlayers) == dataPlayers[0] ? "Player1" : "Player2");
+        GameObject owner = GameObject.Find(state.PlayerFromPId(dataPlayers) == dataPlayers[0] ? "Player1" : "Player2");
+        GameObject puck = Instantiate(manager.puckPrefab, new Vector3(state.GetPositionX(), state.GetPositionY(), 0), Quaternion.identity) as GameObject;
+        puck.GetComponent<Puck>().InitFromPlayer(owner, manager.linDrag);
+        return puck;
     }
 
     public static Color ToColor(DataColor c)

@@ -16,11 +16,9 @@ public class MPPlayback : MonoBehaviour
     {
         this.snapshots = snapshots;
         GameObject.Find("StartArea").GetComponent<StartArea>().SetLocalPlayerEnabled(false);
-        Manager manager = GetComponent<Manager>();
         foreach (DataPuck state in snapshots[0].GetPucks())
         {
-            GameObject puck = Instantiate(manager.puckPrefab, new Vector3(state.GetPositionX(), state.GetPositionY(), 0), Quaternion.identity) as GameObject;
-            puck.GetComponent<Puck>().InitFromPlayer(MPManager.PlayerFromPId(state), manager.linDrag);
+            GameObject puck = GetComponent<MPManager>().PuckFromState(state);
             puck.GetComponent<SpriteRenderer>().color = MPManager.ToColor(state.GetColor());
             pucks.Add(puck);
         }
