@@ -144,6 +144,9 @@ namespace UnityEngine
         private static void Slide()
         {
             float dt = Time.deltaTime;
+            var triggers = new List<Collider2D>();
+            foreach (GameObject go in scene)
+                if (go.GetComponent<Collider2D>() is Collider2D trigger && trigger.isTrigger) triggers.Add(trigger);
             foreach (GameObject go in scene.ToArray())
             {
                 Rigidbody2D body = go.GetComponent<Rigidbody2D>();
@@ -152,13 +155,9 @@ namespace UnityEngine
                 Vector3 after = before + body.velocity * dt;
                 go.transform.position = after;
                 body.velocity = body.velocity * Mathf.Max(0, 1 - body.drag * dt);
-                foreach (GameObject other in scene.ToArray())
-                {
-                    Collider2D trigger = other.GetComponent<Collider2D>();
-                    if (other == go || trigger == null || !trigger.isTrigger || !other.activeInHierarchy) continue;
-                    if (!trigger.Contains(before) && trigger.Contains(after))
-                        other.SendMessage("OnTriggerEnter2D", go.GetComponent<Collider2D>());
-                }
+                foreach (Collider2D trigger in triggers)
+                    if (trigger.gameObject != go && trigger.gameObject.activeInHierarchy && !trigger.Contains(before) && trigger.Contains(after))
+                        trigger.gameObject.SendMessage("OnTriggerEnter2D", go.GetComponent<Collider2D>());
             }
         }
 
