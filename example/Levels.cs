@@ -64,6 +64,19 @@ public static class Levels
         hud.laneButtons = lanes;
         hud.tournamentButtons = new[] { tournament };
         Back("");
+        GameObject face = Make("Blink", 6, 4);
+        Blink blink = face.AddComponent<Blink>();
+        blink.eyes = new[] { Part("Eye", face) };
+        blink.eyesClosed = new[] { Part("EyeClosed", face) };
+        blink.pupils = new[] { Part("Pupil", face) };
+    }
+
+    /// <summary>A child with a SpriteRenderer and a blank sprite of its name.</summary>
+    private static GameObject Part(string name, GameObject parent)
+    {
+        GameObject part = Make(name, parent.transform.position.x, parent.transform.position.y, "Untagged", parent);
+        part.AddComponent<SpriteRenderer>().sprite = new Sprite { name = name };
+        return part;
     }
 
     private static GameObject FlagSlot(string name, float y, string tag)

@@ -18,9 +18,7 @@ public class MPPlayback : MonoBehaviour
         GameObject.Find("StartArea").GetComponent<StartArea>().SetLocalPlayerEnabled(false);
         foreach (DataPuck state in snapshots[0].GetPucks())
         {
-            GameObject puck = GetComponent<MPManager>().PuckFromState(state);
-            puck.GetComponent<SpriteRenderer>().color = MPManager.ToColor(state.GetColor());
-            pucks.Add(puck);
+            pucks.Add(GetComponent<MPManager>().PuckFromState(state));
         }
     }
 
@@ -43,6 +41,8 @@ public class MPPlayback : MonoBehaviour
         for (int i = 0; i < pucks.Count && i < states.Length; i++)
         {
             pucks[i].transform.position = new Vector3(states[i].GetPositionX(), states[i].GetPositionY(), 0);
+            // Each frame, since a puck takes its owner's colour at its Start.
+            pucks[i].GetComponent<SpriteRenderer>().color = MPManager.ToColor(states[i].GetColor());
         }
         if (shown == snapshots[snapshots.Length - 1])
         {

@@ -17,6 +17,15 @@ public class Puck : MonoBehaviour
         GetComponent<SpriteRenderer>().color = player.GetComponent<PlayerCustom>().puckColor;
     }
 
+    /// <summary>
+    /// Takes the owner's colour again once the round has started: restored pucks are made before
+    /// the round sets the players' colours.
+    /// </summary>
+    void Start()
+    {
+        GetComponent<SpriteRenderer>().color = player.GetComponent<PlayerCustom>().puckColor;
+    }
+
     public int GetPlayerNo()
     {
         return player.GetComponent<PlayerCustom>().GetPlayerNumber();

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// A match against the computer, from the start: Tournament, a nation chosen, Play. With seed 2 the
+/// A match against the computer, from the start: Tournament, a nation chosen, Play. With seed 8 the
 /// player, on Player1, plays first.
 /// </summary>
 public class MatchTests
@@ -33,7 +33,7 @@ public class MatchTests
     [Fact]
     public void LocalShotSlidesStopsScoresAndTheComputerShootsASecondLater()
     {
-        Game.Start(2);
+        Game.Start(8);
         Game.PlayTournamentMatch();
         Assert.True(Game.IsTurnOf("Player1"));
 
@@ -59,7 +59,7 @@ public class MatchTests
     [Fact]
     public void PuckPastTheDangerZoneLineExplodesAndScoresNothing()
     {
-        Game.Start(2);
+        Game.Start(8);
         Game.PlayTournamentMatch();
 
         Game.Run("drag StartArea 0 1 0 20");
@@ -77,7 +77,7 @@ public class MatchTests
     [Fact]
     public void AfterEightPucksTheTotalsAreSavedAndTheOtherSideStartsTheNextRound()
     {
-        Game.Start(2);
+        Game.Start(8);
         Game.PlayTournamentMatch();
         int roll1 = Game.Handler().GetPlayer1Roll();
         int roll2 = Game.Handler().GetPlayer2Roll();
@@ -98,7 +98,7 @@ public class MatchTests
     [Fact]
     public void AtFiftyTheMatchIsOverAndTheSideAheadGetsConfetti()
     {
-        Game.Start(2);
+        Game.Start(8);
         Game.PlayTournamentMatch();
         Game.Run("key escape");
         Game.Handler().SetPlayer1Score(45);
@@ -124,7 +124,7 @@ public class MatchTests
     [Fact]
     public void LeavingMidRoundAndPlayingAgainBringsBackPucksTotalsRollsAndTurn()
     {
-        Game.Start(2);
+        Game.Start(8);
         Game.PlayTournamentMatch();
         int interstitials = Monetizer.Instance().interstitialsRequested;
         Game.Until(() => Monetizer.Instance().interstitialsRequested > interstitials && Game.Pucks().Length == 1 && Game.IsTurnOf("Player1"), Game.shot);
@@ -132,12 +132,13 @@ public class MatchTests
         int total2 = Game.Get<PlayerCustom>("Player2").GetPointsFromOtherRounds();
         int roll1 = Game.Get<PlayerCustom>("Player1").roll;
 
-        Game.Run("key escape", "click Play");
+        Game.Run("key escape", "click Play", "wait 0.02");
 
         Assert.Equal("Instant_Tournament", Application.loadedLevelName);
         GameObject puck = Game.Pucks().Single();
         Assert.True((position - puck.transform.position).magnitude < 0.1f);
         Assert.Equal(2, puck.GetComponent<Puck>().GetPlayerNo());
+        Assert.Equal(roll1 > Game.Get<PlayerCustom>("Player2").roll ? blue : yellow, puck.GetComponent<SpriteRenderer>().color);
         Assert.Equal(12, Game.Get<PlayerCustom>("Player1").GetPointsFromOtherRounds());
         Assert.Equal(total2, Game.Get<PlayerCustom>("Player2").GetPointsFromOtherRounds());
         Assert.Equal(roll1, Game.Get<PlayerCustom>("Player1").roll);

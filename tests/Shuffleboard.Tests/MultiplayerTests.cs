@@ -62,6 +62,7 @@ public class MultiplayerTests
         GameObject replayed = Game.Pucks().Single();
         Assert.Equal(1f, replayed.transform.position.y);
         Game.Run("wait 1");
+        Assert.Equal(MPManager.ToColor(stopped.GetColor()), replayed.GetComponent<SpriteRenderer>().color);
         Assert.InRange(replayed.transform.position.y, 10, 55);
         Game.Until(() => MPHandler.Instance().IsMPPlaying());
         Game.Run("wait 0.02");
@@ -69,6 +70,7 @@ public class MultiplayerTests
         GameObject puck = Game.Pucks().Single();
         Assert.Equal((stopped.GetPositionX(), stopped.GetPositionY()), (puck.transform.position.x, puck.transform.position.y));
         Assert.Equal(1, puck.GetComponent<Puck>().GetPlayerNo());
+        Assert.Equal(MPManager.ToColor(Turn(Match()).GetPlayers()[0].GetColor()), puck.GetComponent<SpriteRenderer>().color);
         Assert.True(Game.Get<PlayerCustom>("Player1").IsRemote());
         Assert.True(Game.Get<PlayerCustom>("Player2").IsLocal());
         Assert.Equal((2000, 100), (Game.Get<PlayerCustom>("Player1").roll, Game.Get<PlayerCustom>("Player2").roll));

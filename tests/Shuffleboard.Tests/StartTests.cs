@@ -27,4 +27,18 @@ public class StartTests
         Assert.Equal(bracket, Bracket());
         File.Delete(prefs);
     }
+
+    [Fact]
+    public void TheMenusEyeBlinks()
+    {
+        Game.Start();
+        SpriteRenderer eye = Game.Get<SpriteRenderer>("Eye");
+        SpriteRenderer closed = Game.Get<SpriteRenderer>("EyeClosed");
+        SpriteRenderer pupil = Game.Get<SpriteRenderer>("Pupil");
+        Assert.Equal((true, false, false), (closed.enabled, eye.enabled, pupil.enabled));
+
+        Game.Until(() => eye.enabled, "wait 0.02", 1);
+        Assert.Equal((false, true), (closed.enabled, pupil.enabled));
+        Game.Until(() => closed.enabled, "wait 0.02", 7);
+    }
 }
