@@ -56,6 +56,9 @@ public static class Host
                 Social.localUser.id = words[1];
                 Social.localUser.userName = words[1];
                 break;
+            case "mp/1" when Social.localUser.id == null:
+                Console.WriteLine("signin first: a match is played by a signed-in user");
+                break;
             case "mp/1":
                 MPHandler.Instance().StartMatch();
                 Frames();

@@ -430,8 +430,12 @@ public class Manager : MonoBehaviour
         }
 
         achievementHandler.GetComponent<AchievementHandler>().PucksAreDoneSliding();
-        // Saves the remaining pucks after every turn so that a restart can restore the round.
-        tournamentHandler.GetComponent<TurnamentHandler>().SaveCurrentPucks(GameObject.FindGameObjectsWithTag("Puck"));
+        // Saves the remaining pucks after every turn so that a restart can restore the round; a
+        // multiplayer match keeps its pucks in its turn and leaves the tournament's round alone.
+        if (!MPHandler.Instance().IsMPPlayingOrShow())
+        {
+            tournamentHandler.GetComponent<TurnamentHandler>().SaveCurrentPucks(GameObject.FindGameObjectsWithTag("Puck"));
+        }
         RefreshScoresInPlay();
     }
 

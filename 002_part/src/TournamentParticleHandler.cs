@@ -18,7 +18,10 @@ public class TournamentParticleHandler : MonoBehaviour {
 		GameObject th = GameObject.Find ("TournamentHandler");
 		string nationality = th.GetComponent<TurnamentHandler> ().GetNationality ();
 		// Places one particle instance at every flag slot that FilterFlags returns for the
-		// player's nation.
+		// player's nation; before one is chosen, none, since "" is every empty winner slot's.
+		if (nationality.Equals (string.Empty)) {
+			return;
+		}
 		GameObject[] flagSlot = this.GetComponent<FlagSlotCreator> ().FilterFlags (nationality);
 		foreach (GameObject fs in flagSlot) {
 			GameObject instPS = Instantiate (ps);

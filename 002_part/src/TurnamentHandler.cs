@@ -186,7 +186,7 @@ public class TurnamentHandler : MonoBehaviour {
 
 		SetMatchInProgress (false);
 		SetMatchNumber (GetMatchNumber () + 1);
-		// The tournament counts as won once five matches (numbers 0 to 4) have finished without a
+		// The tournament counts as won once four matches (numbers 1 to 4) have finished without a
 		// loss. The check runs again at every later MatchOver, so TournamentWon can fire more than
 		// once.
 		if (GetMatchNumber () >= 5 && !GetTournamentLost () && achievementHandler != null) {

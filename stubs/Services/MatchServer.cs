@@ -1,6 +1,6 @@
 // Stand-in for the turn-based match server, not the server: it keeps each match's data in memory,
-// gives a match to the next user who asks after another user handed it on, and keeps a finished
-// match out of play.
+// gives a match to the next user who asks after another user handed it on (once both seats are
+// taken, only to its other player), and keeps a finished match out of play.
 using System.Collections.Generic;
 
 public class MatchServer
@@ -12,6 +12,8 @@ public class MatchServer
         public string handedOnBy;
         public string heldBy;
         public bool finished;
+        /// <summary>The users who handed it on: its two players once both have played.</summary>
+        public readonly List<string> players = new List<string>();
     }
 
     private static readonly MatchServer instance = new MatchServer();
@@ -22,10 +24,11 @@ public class MatchServer
         return instance;
     }
 
-    /// <summary>A match waiting for this user, or null.</summary>
+    /// <summary>A match waiting for this user, one of its players or a newcomer to its open seat, or null.</summary>
     public Match TakeTurn(string userId)
     {
-        Match match = matches.Find(m => !m.finished && m.handedOnBy != userId && (m.heldBy == null || m.heldBy == userId));
+        Match match = matches.Find(m => !m.finished && m.handedOnBy != userId && (m.heldBy == null || m.heldBy == userId)
+            && (m.players.Count < 2 || m.players.Contains(userId)));
         if (match != null) match.heldBy = userId;
         return match;
     }
@@ -41,6 +44,7 @@ public class MatchServer
         }
         match.data = data;
         match.handedOnBy = userId;
+        if (!match.players.Contains(userId)) match.players.Add(userId);
         match.heldBy = null;
         match.finished = finished;
         return match.id;

@@ -132,6 +132,9 @@ public class MatchTests
         int total2 = Game.Get<PlayerCustom>("Player2").GetPointsFromOtherRounds();
         int roll1 = Game.Get<PlayerCustom>("Player1").roll;
 
+        // a multiplayer match in between leaves the tournament's round alone
+        Game.Run("key escape", "signin ann", "mp", "drag StartArea 0 1 3 6");
+        Game.Until(() => MatchServer.Instance().matches.Count == 1);
         Game.Run("key escape", "click Play", "wait 0.02");
 
         Assert.Equal("Instant_Tournament", Application.loadedLevelName);

@@ -31,6 +31,11 @@ public class MultiplayerTests
     [Fact]
     public void NewMatchIsPlayedLocallyAndHandedOnWhenThePucksStop()
     {
+        Game.Start(2);
+        Social.localUser.id = null;
+        Game.Run("click Instant_Tournament", "mp");
+        Assert.Equal("Tournament", Application.loadedLevelName);
+
         AnnShoots();
 
         Assert.Equal("Instant_Tournament", Application.loadedLevelName);
@@ -81,6 +86,11 @@ public class MultiplayerTests
         DataTurn turn = Turn(Match());
         Assert.Equal("bob", turn.GetPlayers()[1].GetPId());
         Assert.Equal(2, turn.GetCurrentPuckStates().Length);
+
+        // both seats are taken: a third user gets a new match of her own
+        Game.Run("signin eve", "mp");
+        Assert.Null(Match().heldBy);
+        Assert.Equal("eve", MPHandler.Instance().GetPlayers()[0].GetPId());
     }
 
     /// <summary>Seven pucks on the lane, ann's four at 2 points each, and the eighth shot is bob's.</summary>

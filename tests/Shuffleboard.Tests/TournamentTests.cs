@@ -39,6 +39,7 @@ public class TournamentTests
         Assert.Equal((3f, 0.75f), (winnerSlot.x, winnerSlot.y));
         Assert.Equal(Game.Get<TournamentFlag>("Slot1").nationality, PlayerPrefs.GetString("1_1"));
         Assert.Null(GameObject.Find("Play"));
+        Assert.DoesNotContain(Engine.ActiveObjects(), o => o.name == "Particles(Clone)");
     }
 
     [Fact]
