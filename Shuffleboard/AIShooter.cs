@@ -21,9 +21,7 @@ public class AIShooter : MonoBehaviour
     {
         // Each axis is drawn independently between the two marker objects, giving a point inside
         // their box.
-        Vector3 pos = new Vector3(Random.Range(positionMin.x,positionMax.x), Random.Range(positionMin.y, positionMax.y), Random.Range(positionMin.z, positionMax.z));
-        
-        return pos;
+        return new Vector3(Random.Range(positionMin.x,positionMax.x), Random.Range(positionMin.y, positionMax.y), Random.Range(positionMin.z, positionMax.z));
     }
 
     float GenerateAngle()

@@ -193,7 +193,7 @@ public class FlagSlotCreator : MonoBehaviour {
         {
             // Draws without replacement, so there must be at least as many sprites as first-round
             // slots.
-            Sprite flagSpr = sprList.ToArray()[UnityEngine.Random.Range(0, sprList.Count)];
+            Sprite flagSpr = sprList[UnityEngine.Random.Range(0, sprList.Count)];
             sprList.Remove(flagSpr);
             slot.GetComponent<TournamentFlag>().SetFlag(flagSpr);
         }

@@ -176,8 +176,8 @@ public class Manager : MonoBehaviour
     /// </summary>
     private void PlayerColorFromRoll()
     {
-        Color yellowAsc = (Vector4)new Vector4(1, 1, 0, 1);
-        Color blueDesc = (Vector4)new Vector4(0, 0, 1, 1);
+        Color yellowAsc = new Vector4(1, 1, 0, 1);
+        Color blueDesc = new Vector4(0, 0, 1, 1);
         if (player1.GetComponent<PlayerCustom>().roll <= player2.GetComponent<PlayerCustom>().roll)
         {
             player1.GetComponent<PlayerCustom>().puckColor = blueDesc;
@@ -525,9 +525,7 @@ public class Manager : MonoBehaviour
     /// </summary>
     void SetPuckName(GameObject puck)
     {
-        GameObject[] o = GameObject.FindGameObjectsWithTag("Puck");
-        int n = o.Length;
-        puck.name = "Puck" + n + "*Player" + puck.GetComponent<Puck>().GetPlayerNo();
+        puck.name = "Puck" + GameObject.FindGameObjectsWithTag("Puck").Length + "*Player" + puck.GetComponent<Puck>().GetPlayerNo();
     }
 
     /// <summary>

@@ -29,7 +29,7 @@ public class ScorePucksInPlay : MonoBehaviour
 
         // Moves about 5 times the frame time toward the target each frame; at 60 fps that is
         // roughly 8% of the remaining gap.
-        score = Mathf.Lerp(score, (float)targetScore, Time.deltaTime * 5);
+        score = Mathf.Lerp(score, targetScore, Time.deltaTime * 5);
         GetComponent<TextMesh>().text = "(" + Mathf.RoundToInt(score) + ")";
     }
 

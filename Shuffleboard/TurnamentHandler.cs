@@ -99,9 +99,7 @@ public class TurnamentHandler : MonoBehaviour {
 					// j counts only the non-empty nation names before the match, so the first
 					// nation maps to score index 0 and the second to index 1. Example:
 					// ";3:1!ICELAND=FINLAND" with FINLAND gives "1".
-					string nationResult = mr.Split (new char[]{':'}) [j];
-
-					return nationResult;
+					return mr.Split (new char[]{':'}) [j];
 				}
 				j++;
 			}
@@ -196,8 +194,7 @@ public class TurnamentHandler : MonoBehaviour {
 	private string KeyFromFlagSlot(GameObject fs){
 		// The key is "match_slot", for example "2_1". These keys share the global PlayerPrefs
 		// space with the named keys above.
-		string key = "" + fs.GetComponent<TournamentFlag> ().tournamentMatch + "_" + fs.GetComponent<TournamentFlag> ().tournamentSlot;
-		return key;
+		return "" + fs.GetComponent<TournamentFlag> ().tournamentMatch + "_" + fs.GetComponent<TournamentFlag> ().tournamentSlot;
 	}
 
 	public void SaveFlagSlots(GameObject[] flagSlots){
@@ -350,8 +347,7 @@ public class TurnamentHandler : MonoBehaviour {
 			// Four puck slots per player, matching the four keys that LoadCurrentPucks reads.
 			for(int i = 0; i < 4; i++){
 				string key = keyCurrentPuckPrefix + playerNo+"_"+i;
-				string value = null;
-				PlayerPrefs.SetString (key,value);
+				PlayerPrefs.SetString (key, null);
 			}
 		} 
 	}
