@@ -209,7 +209,7 @@ public class FlagSlotCreator : MonoBehaviour {
 
         GameObject[] newFlagSlots = new GameObject[origSlots.Length/2];
 
-        int creator = 1;
+        int slotNumber = 1;
         for (int i = 0; i < origSlots.Length; i += 2)
         {
             GameObject slot1 = origSlots[i];
@@ -224,9 +224,9 @@ public class FlagSlotCreator : MonoBehaviour {
             // The next round's match number is one above its feeders. Slot numbers run 1..n from
             // lowest y upward.
             newSlot.GetComponent<TournamentFlag>().tournamentMatch = slot1.GetComponent<TournamentFlag>().tournamentMatch+1;
-            newSlot.GetComponent<TournamentFlag>().tournamentSlot = creator;
+            newSlot.GetComponent<TournamentFlag>().tournamentSlot = slotNumber;
             newFlagSlots[i/2] = newSlot;
-            creator++;
+            slotNumber++;
         }
 
         return newFlagSlots;

@@ -14,10 +14,10 @@ public class HUDTournament : MonoBehaviour {
     public void RefreshHUD()
     {
         string nation = tournamentHandler.GetComponent<TurnamentHandler>().GetNationality();
-        int filtFlags = slotCreator.GetComponent<FlagSlotCreator>().FilterFlags(tournamentHandler.GetComponent<TurnamentHandler>().GetMatchNumber()).Length;
+        int flagsInMatch = slotCreator.GetComponent<FlagSlotCreator>().FilterFlags(tournamentHandler.GetComponent<TurnamentHandler>().GetMatchNumber()).Length;
         // Play shows only when a nation is chosen, the current match has more than one flag (the
         // last column holds a single winner slot), and the tournament is not lost.
-        bool showAdvance = (nation != null && !nation.Equals(string.Empty) && filtFlags > 1 && !tournamentHandler.GetComponent<TurnamentHandler>().GetTournamentLost());
+        bool showAdvance = (nation != null && !nation.Equals(string.Empty) && flagsInMatch > 1 && !tournamentHandler.GetComponent<TurnamentHandler>().GetTournamentLost());
         buttonPlay.GetComponent<ShowHide>().ShowHideObject(showAdvance);
     }
 	

@@ -57,8 +57,8 @@ public class TurnamentHandler : MonoBehaviour {
 		// Expects "score1:score2" as stored by StoreMatchResult. A null result (no entry for this
 		// nation order) throws here, so nation1 and nation2 must be passed in the stored order. A
 		// tie returns nation2.
-		string[] resulta = result.Split (":".ToCharArray ());
-		if (int.Parse (resulta [0]) > int.Parse (resulta [1])) {
+		string[] scores = result.Split (":".ToCharArray ());
+		if (int.Parse (scores [0]) > int.Parse (scores [1])) {
 			return nation1;
 		} else {
 			return nation2;
@@ -80,26 +80,26 @@ public class TurnamentHandler : MonoBehaviour {
 			if (oneMatchResult == null || !oneMatchResult.Contains ("=") || oneMatchResult.Equals(string.Empty)) {
 				continue;
 			}
-			string NationKeyResult = oneMatchResult.Split (splitChar) [1];
+			string nationKeyResult = oneMatchResult.Split (splitChar) [1];
 
-			string[] splitResult = NationKeyResult.Split ("=".ToCharArray ());
+			string[] splitResult = nationKeyResult.Split ("=".ToCharArray ());
 			int j = 0;
 			for (int i = 0; i < splitResult.Length; i++) {
 				if (splitResult [i] == null || splitResult [i].Equals (string.Empty)) {
 					continue;
 				}
-				Debug.Log ("GetMatchResultOneNation: i:" + i + ", NationKeyResult:" + NationKeyResult + ",nation:" + splitResult [i]+",nc:"+splitResult.Length );
+				Debug.Log ("GetMatchResultOneNation: i:" + i + ", NationKeyResult:" + nationKeyResult + ",nation:" + splitResult [i]+",nc:"+splitResult.Length );
 
 				if (splitResult [i].Equals (nation)) {
-					string mr = oneMatchResult.Split (splitChar) [0];
+					string scores = oneMatchResult.Split (splitChar) [0];
 					// Skips score parts too short to hold "a:b", such as a part with no digits.
-					if (mr.Length < 2) {
+					if (scores.Length < 2) {
 						continue;
 					}
 					// j counts only the non-empty nation names before the match, so the first
 					// nation maps to score index 0 and the second to index 1. Example:
 					// ";3:1!ICELAND=FINLAND" with FINLAND gives "1".
-					return mr.Split (new char[]{':'}) [j];
+					return scores.Split (new char[]{':'}) [j];
 				}
 				j++;
 			}
@@ -123,8 +123,8 @@ public class TurnamentHandler : MonoBehaviour {
 			if (oneMatchResult == null || !oneMatchResult.Contains ("!") || oneMatchResult.Equals(string.Empty)) {
 				continue;
 			}
-			string NationKeyResult = oneMatchResult.Split ("!".ToCharArray ()) [1];
-			if (NationKeyResult.Equals (matchResultKey)) {
+			string nationKeyResult = oneMatchResult.Split ("!".ToCharArray ()) [1];
+			if (nationKeyResult.Equals (matchResultKey)) {
 				return oneMatchResult.Split ("!".ToCharArray ()) [0];
 			}
 		}
@@ -395,14 +395,14 @@ public class TurnamentHandler : MonoBehaviour {
 				continue;
 			}
 
-			string[] obj = value.Split (";".ToCharArray());
+			string[] parts = value.Split (";".ToCharArray());
 			GameObject p = Instantiate (prefab);
 			// z is forced to 0 because only x and y are saved.
-			p.transform.position = new Vector3 (float.Parse (obj [1]), float.Parse (obj [2]), 0);
+			p.transform.position = new Vector3 (float.Parse (parts [1]), float.Parse (parts [2]), 0);
 			p.name = key;
 			// Requires a Manager component on this same GameObject for linDrag.
 			p.GetComponent<Puck> ().InitFromPlayer (player, GetComponent<Manager> ().linDrag);
-			p.GetComponent<Puck> ().SetSafeZoneFromInt (int.Parse (obj [0]));
+			p.GetComponent<Puck> ().SetSafeZoneFromInt (int.Parse (parts [0]));
 			// This runs after SetSafeZoneFromInt so that the restored zone state is re-evaluated
 			// at the new position.
 			p.GetComponent<Puck> ().CheckSafeZone ();

@@ -19,7 +19,7 @@ public class WinLooseParticles : MonoBehaviour
         conf2 = transform.FindChild("Confetti2").gameObject;
     }
 
-    void CheckStuff()
+    void PlayParticles()
     {
         if (MPHandler.Instance().IsPlayerAhead(playerIndex))
         {
@@ -37,7 +37,7 @@ public class WinLooseParticles : MonoBehaviour
     {
         // Runs in the first Update rather than Start, then disables itself so the effect fires
         // only once.
-        CheckStuff();
+        PlayParticles();
         GetComponent<WinLooseParticles>().enabled = false;
     }
 }

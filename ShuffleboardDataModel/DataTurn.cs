@@ -41,9 +41,9 @@ namespace ShuffleboardDataModel
             return true;
         }
 
-        public void SetCurrentPuckStates(DataPuck[] valpucks)
+        public void SetCurrentPuckStates(DataPuck[] states)
         {
-            currentPuckStates = valpucks;
+            currentPuckStates = states;
         }
 
         public DataPuck[] GetCurrentPuckStates()
@@ -67,16 +67,16 @@ namespace ShuffleboardDataModel
         /// </summary>
         public DataPlayer PlayerAhead()
         {
-            DataPlayer r = null;
-            var i = 0;
+            DataPlayer ahead = null;
+            var mostPoints = 0;
             foreach (var p in GetPlayers())
-                if (p.GetPoints() > i)
+                if (p.GetPoints() > mostPoints)
                 {
-                    r = p;
-                    i = p.GetPoints();
+                    ahead = p;
+                    mostPoints = p.GetPoints();
                 }
 
-            return r;
+            return ahead;
         }
 
         public string GetLaneName()

@@ -208,12 +208,12 @@ public sealed class ShuffleboardSerializer : global::ProtoBuf.Meta.TypeModel
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, writer);
             global::ProtoBuf.ProtoWriter.WriteBoolean(inGame, writer);
         }
-        global::ShuffleboardDataModel.DataColor d = obj.color;
-        if (d != null)
+        global::ShuffleboardDataModel.DataColor color = obj.color;
+        if (color != null)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.String, writer);
-            var token = global::ProtoBuf.ProtoWriter.StartSubItem(d, writer);
-            Write(d, writer);
+            var token = global::ProtoBuf.ProtoWriter.StartSubItem(color, writer);
+            Write(color, writer);
             global::ProtoBuf.ProtoWriter.EndSubItem(token, writer);
         }
     }
@@ -244,11 +244,11 @@ public sealed class ShuffleboardSerializer : global::ProtoBuf.Meta.TypeModel
                 break;
             case 6:
                 if (obj == null) global::ProtoBuf.ProtoReader.NoteObject(obj = new global::ShuffleboardDataModel.DataPuck(), reader);
-                global::ShuffleboardDataModel.DataColor d = obj.color;
+                global::ShuffleboardDataModel.DataColor color = obj.color;
                 var token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                d = Read(d, reader);
+                color = Read(color, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
-                if (d != null) obj.color = d;
+                if (color != null) obj.color = color;
                 break;
             default:
                 if (obj == null) global::ProtoBuf.ProtoReader.NoteObject(obj = new global::ShuffleboardDataModel.DataPuck(), reader);

@@ -51,7 +51,7 @@ public static class Game
     /// <summary>Runs the command and frames of 0.02 s until the condition holds.</summary>
     public static void Until(Func<bool> done, string command = "wait 0.02", float seconds = 200)
     {
-        for (float t = 0; !done(); t += 0.02f)
+        for (float t = 0; !done(); t += Engine.frameTime)
         {
             Assert.True(t < seconds, "timed out");
             Run(command);
